@@ -1,0 +1,169 @@
+using PlayFab;
+using PlayFab.ClientModels;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Test panel for reporting scores, renaming the player and listing the board on screen.
+/// </summary>
+public class DebugCustomRankingManager : MonoBehaviour
+{
+    [SerializeField]
+    private CustomRankingAdapter customRankingAdapter;
+
+    [SerializeField]
+    private PlayFabManager playFabManager;
+
+    [SerializeField]
+    private Text rankingText;
+
+    [SerializeField]
+    private InputField scoreInputField;
+
+    [SerializeField]
+    private Text playfabStatusText;
+
+    [SerializeField]
+    private InputField playerDisplayNameInputField;
+
+    private CustomRankingManager customRankingManager;
+    /// <summary>
+    /// Despite the field name, this points at the weekly board, so RefreshRankings lists weekly
+    /// scores.
+    /// </summary>
+    private string dailyLeaderboardName = "Weekly Rankings";
+
+    private void Awake()
+    {
+        customRankingManager = Singleton<PrefabReferences>.Instance.CustomRankingManager;
+    }
+
+    private void OnEnable()
+    {
+        PlayFabManager.OnPlayFabLoggedIn += OnLoggedInAction;
+    }
+
+    private void OnDisable()
+    {
+        PlayFabManager.OnPlayFabLoggedIn -= OnLoggedInAction;
+
+    }
+
+    private void Update()
+    {
+        playfabStatusText.text = "Logged: " + PlayFabClientAPI.IsClientLoggedIn();
+    }
+
+    private void StartCloudHelloWorld()
+    {
+        var request = new ExecuteCloudScriptRequest
+        {
+            FunctionName = "helloWorld",
+            FunctionParameter = new { inputValue = "YOUR NAME" },
+            GeneratePlayStreamEvent = true,
+        };
+        PlayFabClientAPI.ExecuteCloudScript(request, OnCloudHelloWorld, OnErrorShared);
+    }
+
+    private void OnCloudHelloWorld(ExecuteCloudScriptResult result)
+    {
+        Debug.Log(PlayFab.SimpleJson.SerializeObject(result));
+        Debug.Log(PlayFab.SimpleJson.SerializeObject(result.FunctionResult));
+        // Assumes the cloud function returns a JSON object. Any other result type makes this cast
+        // throw.
+        PlayFab.Json.JsonObject jsonResult = (PlayFab.Json.JsonObject)result.FunctionResult;
+        object messageValue;
+        jsonResult.TryGetValue("messageValue", out messageValue);
+        Debug.Log((string)messageValue);
+    }
+
+    private void OnErrorShared(PlayFabError error)
+    {
+
+    }
+
+    private void CloudScriptCustomLeaderboardReportScore()
+    {
+        var request = new ExecuteCloudScriptRequest
+        {
+            FunctionName = "CustomLeaderboardReportScore",
+            GeneratePlayStreamEvent = true,
+        };
+        PlayFabClientAPI.ExecuteCloudScript(request, null, null);
+    }
+
+    private void OnLoggedInAction()
+    {
+
+    }
+
+    /// <summary>
+    /// Reports a random name and score, then logs in again as a new random user one second later.
+    /// Repeating this fills the board with test players.
+    /// </summary>
+    private void ReportRandomPlayerAndReload()
+    {
+        // Both calls run only if the client is logged in. The rename and the score report are
+        // separate requests with no fixed order of completion.
+        customRankingManager.SetPlayerDisplayName(CommonMethods.RandomString(5, false), null);
+        customRankingManager.ReportScore(Random.Range(0, 50));
+
+        StartCoroutine(LogOutInSeconds(1));
+    }
+
+    private IEnumerator LogOutInSeconds(float seconds)
+    {
+        yield return new WaitForSeconds(seconds);
+
+        playFabManager.Login(PlayFabSettings.TitleId, CommonMethods.RandomString(10, true));
+    }
+
+    private void OnGetLeaderboardCallback(GetLeaderboardResult result)
+    {
+        rankingText.text = string.Empty;
+
+        if (result.Leaderboard == null)
+        {
+            Debug.LogError("PlayFab. NoLeaderboardFound");
+            return;
+        }
+
+        if (result.Leaderboard.Count == 0)
+        {
+            Debug.LogError("PlayFab. EmptyLeaderboard");
+            return;
+        }
+
+        // Stops at the first null entry, so any entries after it are not shown.
+        for (int i = 0; i < result.Leaderboard.Count; ++i)
+        {
+            PlayerLeaderboardEntry leaderboard = result.Leaderboard[i];
+
+            if (leaderboard != null)
+            {
+                rankingText.text += leaderboard.Position + ". " + leaderboard.DisplayName + " - " + leaderboard.StatValue + "\n";
+            }
+            else
+            {
+                break;
+            }
+        }
+    }
+
+    public void SetPlayerDisplayName()
+    {
+        customRankingManager.SetPlayerDisplayName(playerDisplayNameInputField.text, null);
+    }
+
+    public void ReportDebugRecord()
+    {
+        // int.Parse throws on empty or non-numeric input.
+        customRankingManager.ReportScore(int.Parse(scoreInputField.text));
+    }
+
+    public void RefreshRankings()
+    {
+        customRankingAdapter.GetLeaderboard(dailyLeaderboardName, 0, 100, OnGetLeaderboardCallback);
+    }
+}

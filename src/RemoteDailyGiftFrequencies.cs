@@ -1,0 +1,37 @@
+using System;
+
+public class RemoteDailyGiftFrequencies
+{
+  private float[] frequencies = null;
+  
+  
+  public RemoteDailyGiftFrequencies()
+  {
+    string str = GoogleTagManagerPlugin.Instance.GetString("DailyGiftFrequencies", false);
+    if (str.Length > 0)
+	{
+	  string[] freqs = str.Split(new char[1] { ';' });
+	  frequencies = new float[freqs.Length];
+	  
+	  int i = 0;
+	  foreach (string freq in freqs)
+	  {
+	    // One float per ';'-separated entry, kept in order. For example, "0.5;0.3;0.2" gives three
+	    // values.
+	    frequencies[i] = float.Parse(freq);
+	    i++;
+	  }
+	}
+	else
+	{
+	  CrimsonError.LogError("City Stats DB parse error, remote string empty");
+	}
+  }
+  /// <summary>
+  /// Null when the remote string was empty.
+  /// </summary>
+  public float[] GetFrequencies()
+  {
+    return frequencies;
+  }
+}
