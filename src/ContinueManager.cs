@@ -49,7 +49,7 @@ public class ContinueManager : MonoBehaviour
     {
         // Crashes outside the Game state are ignored, so no continue or result screen is shown
         // then.
-        if (Singleton<GameManager>.Instance.CurrentState != GameState.Game)
+        if (Singleton<GameManager>.Instance.CurrentState != GameManager.GameState.Gameplay)
         {
             return;
         }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using SelbeDor.MediationTest;
+using static SelbeDor.MediationTest;
 using UnityEngine;
 
 namespace JalvoVio.Internal.Ads
