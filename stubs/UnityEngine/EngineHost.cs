@@ -11,9 +11,17 @@ namespace UnityEngine
         static double fixedLeft;
         static string dataPath;
 
-        // Destroys every object at once (no messages) and clears scenes, resources, input, invokes and time.
+        // Destroys every object at once, with OnDisable and OnDestroy as on quitting, and clears scenes, resources,
+        // input, invokes and time.
         public static void Reset()
         {
+            foreach (var go in World.objects.ToArray())
+            {
+                if (go.transform.parent == null)
+                {
+                    World.DestroyNow(go);
+                }
+            }
             foreach (var go in World.objects.ToArray())
             {
                 World.Forget(go);
