@@ -48,6 +48,7 @@ namespace UnityEngine
             fixedLeft = 0;
             Application.ResetForHost();
             PlayerPrefs.ResetForHost();
+            Social.ResetForHost();
         }
 
         // One frame: Start, FixedUpdate steps (0.02 s of scaled time each), Start, Update, due coroutines and

@@ -6,7 +6,13 @@ namespace UnityEngine
 {
     public static class Social
     {
-        public static ILocalUser localUser { get; } = new LocalPlayer();
+        public static ILocalUser localUser { get; private set; } = new LocalPlayer();
+
+        // A new run of the game starts signed out.
+        internal static void ResetForHost()
+        {
+            localUser = new LocalPlayer();
+        }
 
         public static void ShowLeaderboardUI()
         {
