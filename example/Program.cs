@@ -42,7 +42,6 @@ static class Program
             {
                 EngineHost.PressKey(key);
                 Run(FrameTime);
-                EngineHost.ReleaseKey(key);
             }
             else
             {

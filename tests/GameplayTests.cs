@@ -288,7 +288,7 @@ namespace Tests
         public void CollisionEmitterDoesNothingAndDestroyerRemovesObjectAfterThreeGameSeconds()
         {
             var emitter = Make<CollisionParticleEmitter>();
-            EngineHost.Collide(emitter.gameObject, new GameObject("Truck") { tag = "PlayerKiller" }, Vector3.one);
+            EngineHost.Collide(emitter.gameObject, new GameObject("Truck") { tag = "PlayerKiller" }, Vector3.zero);
             Assert.Equal("", Log);
 
             var particles = Make<CollisionParticleSystemDestroyer>();

@@ -61,7 +61,6 @@ namespace Tests
         {
             EngineHost.PressKey(key);
             Frames(1);
-            EngineHost.ReleaseKey(key);
         }
 
         static PadController Pads(params string[] names)

@@ -19,16 +19,11 @@ namespace GameAnalyticsSDK
 
     public enum GAProgressionStatus
     {
-        Undefined = 0,
-        Start = 1,
-        Complete = 2,
-        Fail = 3
+        Complete = 2
     }
 
     public enum GAResourceFlowType
     {
-        Undefined = 0,
-        Source = 1,
-        Sink = 2
+        Source = 1
     }
 }

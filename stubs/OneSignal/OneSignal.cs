@@ -3,13 +3,6 @@ public static class OneSignal
 {
     public enum LOG_LEVEL
     {
-        NONE,
-        FATAL,
-        ERROR,
-        WARN,
-        INFO,
-        DEBUG,
-        VERBOSE
     }
 }
 

@@ -36,7 +36,6 @@ namespace UnityEngine
             SceneManager.building = null;
             Input.axes.Clear();
             Input.buttons.Clear();
-            Input.held.Clear();
             Input.pressed.Clear();
             Input.down.Clear();
             Input.joystickNames = new string[0];
@@ -98,16 +97,10 @@ namespace UnityEngine
             }
         }
 
-        // GetKeyDown is true during the next frame only; GetKey until ReleaseKey.
+        // GetKeyDown is true during the next frame only.
         public static void PressKey(KeyCode key)
         {
             Input.pressed.Add(key);
-            Input.held.Add(key);
-        }
-
-        public static void ReleaseKey(KeyCode key)
-        {
-            Input.held.Remove(key);
         }
 
         public static void SetButton(string name, bool down)

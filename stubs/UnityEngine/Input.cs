@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static readonly HashSet<string> buttons = new HashSet<string>();
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         internal static string[] joystickNames = new string[0];
@@ -33,17 +32,10 @@ namespace UnityEngine
         {
             return down.Contains(key);
         }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return held.Contains(key);
-        }
     }
 
     public enum KeyCode
     {
-        Return = 13,
-        Escape = 27,
         Space = 32,
         UpArrow = 273,
         DownArrow = 274,

@@ -12,13 +12,6 @@ namespace UnityEngine
             color = Color.white;
         }
 
-        public Material(Material source)
-        {
-            name = source.name;
-            color = source.color;
-            textures = new Dictionary<string, Texture>(source.textures);
-        }
-
         public Color color { get; set; }
 
         public void SetTexture(string name, Texture value)

@@ -65,11 +65,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
         public static float GetFloat(string key, float defaultValue)
         {
             return Current.Floats.TryGetValue(key, out float value) ? value : defaultValue;
@@ -91,18 +86,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue)
         {
             return Current.Strings.TryGetValue(key, out string value) ? value : defaultValue;
-        }
-
-        public static bool HasKey(string key)
-        {
-            Store s = Current;
-            return s.Ints.ContainsKey(key) || s.Floats.ContainsKey(key) || s.Strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(Current, key);
-            Save();
         }
 
         static void Remove(Store s, string key)

@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public static float unscaledDeltaTime => unscaledFrameDelta;
 
-        public static float time => (float)now;
-
         public static float unscaledTime => (float)unscaledNow;
 
         public static float fixedDeltaTime => 0.02f;

@@ -1,6 +1,5 @@
 // Engine stand-in (Unity): Vector2, a 2D vector value.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -56,11 +55,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v)
         {
             return new Vector3(v.x, v.y, 0);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("F2", CultureInfo.InvariantCulture) + ", " + y.ToString("F2", CultureInfo.InvariantCulture) + ")";
         }
     }
 }

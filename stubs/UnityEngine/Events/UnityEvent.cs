@@ -14,12 +14,7 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.RemoveAll(l => l == call);
-        }
-
-        // Listeners added or removed during the call take effect next time.
+        // Listeners added during the call take effect next time.
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray())
