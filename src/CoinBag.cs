@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public class CoinBag : MonoBehaviour
 {
-    // Written every frame by the spawner: true only while the player is on this bag's road.
+    // Written every frame by the spawner: true only while the player is on this bag's road; a bag
+    // back in its pool stops.
     public bool canMove;
 
     [SerializeField] private float moveSpeed = 2f;
@@ -33,6 +34,11 @@ public class CoinBag : MonoBehaviour
             target.y = transform.position.y;
             transform.position = Vector3.Lerp(transform.position, target, moveSpeed * Time.deltaTime);
         }
+    }
+
+    void OnDisable()
+    {
+        canMove = false;
     }
 
     void OnTriggerEnter(Collider other)

@@ -74,8 +74,15 @@ namespace Tests
             Assert.False(bags[0].gameObject.activeInHierarchy);
             Assert.Same(CoinsSpawningSettings.Instance.transform, bags[0].transform.parent);
             Assert.Equal(2, spawner.GetCoinBags().Count);
-            spawner.SpawnNormalCoins();
+
+            // handed out again as a gift bag with the player off the road, the collected bag starts still
+            player.transform.position = new Vector3(50, 0, 10);
+            PrefabReferences.Instance.CarStatsDB = Set(Make<CarStatsDB>(), "carStats", new[] { new CarStatsDB.CarStats() });
+            spawner.SpawnGift();
             Assert.Contains(bags[0], spawner.GetCoinBags());
+            Vector3 placed = bags[0].transform.position;
+            Frames(2);
+            Assert.Equal(placed, bags[0].transform.position);
             Assert.DoesNotContain("[Error]", Log);
         }
 
