@@ -30,11 +30,20 @@ public class GlobalFader : Singleton<GlobalFader>
 
     /// <summary>
     /// After delay, calls onStart and fades the overlay to black over duration, then calls
-    /// onFullyBlack; the screen stays black.
+    /// onFullyBlack; the screen stays black until FadeOut.
     /// </summary>
     public void FadeIn(Action onStart, Action onFullyBlack, float duration, float delay)
     {
         StartCoroutine(FadeGroups(new CanvasGroup[] { overlay }, 0f, 1f, onStart, onFullyBlack, duration, delay));
+    }
+
+    /// <summary>
+    /// Fades the overlay from its alpha now back out over duration, once the screen a FadeIn led
+    /// to is in place.
+    /// </summary>
+    public void FadeOut(float duration)
+    {
+        StartCoroutine(FadeGroups(new CanvasGroup[] { overlay }, overlay.alpha, 0f, null, null, duration, 0f));
     }
 
     private IEnumerator FadeThroughBlack(Action onStart, Action onFullyBlack, Action onEnd, float duration, float holdTime, float delay)

@@ -12,6 +12,8 @@ public class OffersSceneManager : MonoBehaviour
 
     private void Start()
     {
+        // The VIP button's FadeIn left the screen black.
+        Singleton<GlobalFader>.Instance.FadeOut(0.5f);
         offers = new List<IsReadyAble>(GetComponentsInChildren<IsReadyAble>());
 
         if (PlayerPrefsAdapter.ForceVIPOffer)

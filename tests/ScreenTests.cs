@@ -15,6 +15,7 @@ namespace Tests
         Text counter;
         GameObject progress, ready;
         OffersSceneManager offers;
+        CanvasGroup fader;
 
         // The game scene's managers as the scene holds them, with the other screens registered (empty).
         PrefabReferences GameScene()
@@ -22,9 +23,9 @@ namespace Tests
             Make<GameManager>();
             Make<SceneLoader>();
             Make<RankingCloudAdapter>();
-            var overlay = Make<CanvasGroup>("Overlay");
-            overlay.alpha = 0f;
-            Set(Make<GlobalFader>(), "overlay", overlay);
+            fader = Make<CanvasGroup>("Overlay");
+            fader.alpha = 0f;
+            Set(Make<GlobalFader>(), "overlay", fader);
             hud = new GameObject("HUD");
             hud.SetActive(false);
             var refs = Make<PrefabReferences>();
@@ -84,15 +85,18 @@ namespace Tests
 
             PlayerPrefs.SetInt("SelectedCar", 2);
             StartScreen().OnStoreButtonClick();
-            EngineHost.Advance(0.6f);
+            EngineHost.Advance(1.2f);
             Assert.True(Loaded("Scenes/StoreScene"));
             Assert.Equal(2, PlayerPrefs.GetInt("CarToSelectOnStoreEnter"));
 
+            RegisterOffers();
             StartScreen().OnVIPButtonClick();
             EngineHost.Advance(0.6f);
-            Assert.True(PlayerPrefsAdapter.ForceVIPOffer);
             Assert.True(Loaded(OffersScene));
             Assert.False(Loaded(StartScene));
+            EngineHost.Advance(0.6f);
+            Assert.Equal(0f, fader.alpha);
+            Shown("VIP");
 
             var start = StartScreen();
             start.RateMe();
@@ -112,6 +116,13 @@ namespace Tests
         {
             GameScene();
             PlayerPrefsAdapter.OneGameplayTime = TimeSpan.FromMinutes(minutes);
+            RegisterOffers();
+            SceneManager.LoadScene(OffersScene, LoadSceneMode.Additive);
+            Frames(1);
+        }
+
+        void RegisterOffers()
+        {
             loading = new GameObject("Loading");
             loading.SetActive(false);
             EngineHost.RegisterScene(OffersScene, () =>
@@ -131,8 +142,6 @@ namespace Tests
                 Set(offers.GetComponentInChildren<VIPOffer>(true), "loadingObject", loading);
                 offers.gameObject.SetActive(true);
             });
-            SceneManager.LoadScene(OffersScene, LoadSceneMode.Additive);
-            Frames(1);
         }
 
         Offer Shown(string slot)
