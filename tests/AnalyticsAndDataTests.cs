@@ -277,6 +277,9 @@ namespace Tests
             {
                 Assert.Equal("pt", new LangAndroidProxy().GetDeviceLocale());
                 Assert.Equal("BR", new LangAndroidProxy().GetDeviceCountryCode());
+                CultureInfo.CurrentCulture = new CultureInfo("fr");
+                Assert.Equal("fr", new LangAndroidProxy().GetDeviceLocale());
+                Assert.Equal("", new LangAndroidProxy().GetDeviceCountryCode());
             }
             finally
             {

@@ -33,7 +33,7 @@ namespace Tests
             marker.SetActive(false);
             marker.transform.SetParent(s.transform, false);
             Set(s, "focusObjects", new[] { marker });
-            return s;
+            return Set(s, "navigationV2", new NavigationLabel[0]);
         }
 
         static void Right(Scope from, Scope to)
@@ -43,12 +43,12 @@ namespace Tests
 
         void Start(params Scope[] roots)
         {
+            nav = Make<NavigationController>();
             foreach (Scope root in roots)
             {
                 root.gameObject.SetActive(true);
             }
             Make<TVDetector>();
-            nav = Make<NavigationController>();
             Frames(1);
         }
 
@@ -117,8 +117,7 @@ namespace Tests
         public void PopupKeepsFocusAndGivesItBackOnClose()
         {
             Scope menu = El("Menu"), play = El("Play", menu, true), options = El("Options", menu);
-            Scope popup = El("Popup", menu, popup: true), yes = El("Yes", popup, true), no = El("No", popup);
-            popup.gameObject.SetActive(false);
+            Scope popup = El("Popup", popup: true), yes = El("Yes", popup, true), no = El("No", popup);
             Set(popup, "scopeToGetFocusBackOnDisable", menu);
             Right(play, options);
             Right(yes, no);
@@ -126,8 +125,8 @@ namespace Tests
 
             nav.Activate(options);
             popup.gameObject.SetActive(true);
-            nav.Activate(popup);
             Assert.True(Lit(yes));
+            Assert.False(Lit(options));
             Press(KeyCode.LeftArrow);
             Assert.True(Lit(yes));
             Assert.False(Lit(options));
@@ -136,6 +135,30 @@ namespace Tests
 
             popup.gameObject.SetActive(false);
             Assert.True(Lit(options));
+        }
+
+        // The left stick (raw Y negative up) moves once per push into the element labelled for its sector; a sector
+        // with no label bubbles to the scope, whose digital neighbour takes it.
+        [Fact]
+        public void StickPushFollowsAnalogLabelsOrBubblesToScope()
+        {
+            Scope menu = El("Menu", isDefault: true), play = El("Play", menu, true), garage = El("Garage", menu);
+            Scope settings = El("Settings", menu), bar = El("Bar"), coins = El("Coins", bar, true);
+            Set(play, "navigationV2", new[] { new NavigationLabel { direction = NavigationDirectionV2.NE, element = garage } });
+            Set(garage, "navigationV2", new[] { new NavigationLabel { direction = NavigationDirectionV2.NE, element = settings } });
+            Set(menu, "navigation", new Navigation { Up = bar });
+            Pads("Xbox");
+            Start(menu, bar);
+            Assert.True(Lit(play));
+
+            foreach (var (x, y, focused) in new[] { (0.6f, -0.6f, garage), (0f, 0f, garage), (0.6f, -0.6f, settings), (0f, 0f, settings), (0f, -0.9f, coins) })
+            {
+                EngineHost.SetAxis("1_X axis", x);
+                EngineHost.SetAxis("1_Y axis", y);
+                Frames(2);
+                Assert.True(Lit(focused), focused.name);
+            }
+            Assert.False(Lit(settings));
         }
 
         // Off TV, detection removes the markers; elements made after it keep them hidden.

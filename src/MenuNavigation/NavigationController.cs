@@ -3,11 +3,15 @@ using UnityEngine;
 namespace MenuNavigation
 {
     /// <summary>
-    /// Keeps the focused navigation element and moves the focus on arrow keys or a pad's d-pad.
+    /// Keeps the focused navigation element and moves the focus on arrow keys or a pad's d-pad, or
+    /// by compass sector once per push of a pad's left stick.
     /// </summary>
     public class NavigationController : Singleton<NavigationController>
     {
+        private const float StickThreshold = 0.5f;
+
         private NavigationElement current;
+        private bool stickPushed;
 
         void Update()
         {
@@ -17,9 +21,14 @@ namespace MenuNavigation
             }
 
             NavigationDirection direction = ReadDirection();
+            NavigationDirectionV2 sector = ReadStickSector();
             if (direction != NavigationDirection.None)
             {
                 current.PerformNavigation(new NavigationInfo { Direction = direction });
+            }
+            else if (sector != NavigationDirectionV2.None)
+            {
+                current.PerformNavigation(new NavigationInfoV2 { Direction = sector });
             }
         }
 
@@ -62,6 +71,27 @@ namespace MenuNavigation
                 return NavigationDirection.Down;
             }
             return NavigationDirection.None;
+        }
+
+        // The sector the left stick was just pushed into, else None.
+        private NavigationDirectionV2 ReadStickSector()
+        {
+            if (PadController.Instance == null)
+            {
+                return NavigationDirectionV2.None;
+            }
+            float x = PadController.Instance.getAnalog(ControllerAnalogs.LEFTX);
+            // The raw Y axis counts negative as up, as the d-pad's does.
+            float y = -PadController.Instance.getAnalog(ControllerAnalogs.LEFTY);
+            bool wasPushed = stickPushed;
+            stickPushed = x * x + y * y > StickThreshold * StickThreshold;
+            if (!stickPushed || wasPushed)
+            {
+                return NavigationDirectionV2.None;
+            }
+            // Eight 45-degree sectors clockwise from NN, each centred on its direction.
+            float degrees = Mathf.Atan2(x, y) * Mathf.Rad2Deg + 360f;
+            return (NavigationDirectionV2)(1 << (Mathf.RoundToInt(degrees / 45f) % 8));
         }
 
         private bool IsPressed(KeyCode key, ControllerButtons button)

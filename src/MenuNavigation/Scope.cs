@@ -18,6 +18,17 @@ namespace MenuNavigation
 
         private NavigationElement lastElement;
 
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            // A scope marked default with no scope above it (every popup, or a main menu) takes the
+            // focus when it is shown.
+            if (isDefault && GetScope() == null && NavigationController.Instance != null)
+            {
+                NavigationController.Instance.Activate(this);
+            }
+        }
+
         protected virtual void OnDisable()
         {
             // A scope shown again starts from its default element.

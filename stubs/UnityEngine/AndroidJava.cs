@@ -64,7 +64,8 @@ namespace UnityEngine
             return answer;
         }
 
-        // The machine's language and country, from the current culture or else LANG; "en" and "US" if neither says.
+        // The machine's language and country, from the current culture or else LANG; "en" and "US" if neither names a
+        // locale, no country ("") for a locale without a region.
         static string[] Locale()
         {
             string name = CultureInfo.CurrentCulture.Name;
@@ -74,9 +75,12 @@ namespace UnityEngine
                 name = (string.IsNullOrEmpty(lcAll) ? Environment.GetEnvironmentVariable("LANG") ?? "" : lcAll).Split('.', '@')[0];
             }
             string[] parts = name.Split('-', '_');
-            string language = parts[0].Length == 2 ? parts[0].ToLowerInvariant() : "en";
-            string country = parts.Length > 1 && parts[parts.Length - 1].Length == 2 ? parts[parts.Length - 1].ToUpperInvariant() : "US";
-            return new[] { language, country };
+            if (parts[0].Length != 2)
+            {
+                return new[] { "en", "US" };
+            }
+            string country = parts.Length > 1 && parts[parts.Length - 1].Length == 2 ? parts[parts.Length - 1].ToUpperInvariant() : "";
+            return new[] { parts[0].ToLowerInvariant(), country };
         }
     }
 
