@@ -50,6 +50,7 @@ public class CoinSpawner : MonoBehaviour
     {
         // Normal coins carry no gift, so the gift is marked as already reported.
         giftCollectedReported = true;
+        isDailyGift = false;
         RespawnCoins(false);
     }
 
@@ -173,8 +174,7 @@ public class CoinSpawner : MonoBehaviour
 
     public void SpawnGift()
     {
-        // Once a gift has been spawned, isDailyGift stays true, so Update stops toggling coin
-        // movement.
+        // While the gift coins are out, Update stops toggling coin movement.
         isDailyGift = true;
         giftCollectedReported = false;
         RespawnCoins(true);

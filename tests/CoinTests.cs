@@ -137,7 +137,7 @@ namespace Tests
             GameplayManager.CurrentGameMode = null;
         }
 
-        // 119 / 20 = 5 per coin, 20 coins per pool; gift coins never start moving
+        // 119 / 20 = 5 per coin, 20 coins per pool; gift coins never start moving, later normal ones do
         [Fact]
         public void GiftSplitsBestOwnedCarValueOverTwentyCoinsPerPool()
         {
@@ -156,6 +156,12 @@ namespace Tests
             Assert.All(bags, b => Assert.False(b.canMove));
             Collect(bags[39]);
             Assert.Equal(5, ScoreCounter.Instance.SessionCash);
+
+            // normal coins after a gift move again by the player's position
+            ScoreCounter.Instance.CurrentScore = 300;
+            spawner.SpawnNormalCoins();
+            Frames(1);
+            Assert.Equal(6, spawner.GetCoinBags().Count(b => b.canMove));
         }
 
         [Fact]
