@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Thin wrapper over PlayFabClientAPI calls. Every request logs failures through
-/// PlayFabErrorCallback, so callers only pass success handlers.
+/// PlayFabErrorCallback, so callers pass an error handler only where they must act on a failure.
 /// </summary>
 public class CustomRankingAdapter : MonoBehaviour
 {
@@ -31,7 +31,7 @@ public class CustomRankingAdapter : MonoBehaviour
     /// <summary>
     /// StartPosition is zero-based, so passing 0 requests the board from first place.
     /// </summary>
-    public void GetLeaderboard(string leaderboardName, int startPosition, int maxResultsCount, PlayFabClientAPI.ProcessApiCallback<GetLeaderboardResult> resultCallback)
+    public void GetLeaderboard(string leaderboardName, int startPosition, int maxResultsCount, PlayFabClientAPI.ProcessApiCallback<GetLeaderboardResult> resultCallback, ErrorCallback errorCallback = null)
     {
         var request = new GetLeaderboardRequest
         {
@@ -40,14 +40,14 @@ public class CustomRankingAdapter : MonoBehaviour
             MaxResultsCount = maxResultsCount
         };
 
-        PlayFabClientAPI.GetLeaderboard(request, resultCallback, PlayFabErrorCallback);
+        PlayFabClientAPI.GetLeaderboard(request, resultCallback, PlayFabErrorCallback + errorCallback);
     }
 
     /// <summary>
     /// Returns up to maxResultsCount entries centred on the logged-in player, with no start
     /// position.
     /// </summary>
-    public void GetLeaderboardAroundPlayer(string leaderboardName, int maxResultsCount, PlayFabClientAPI.ProcessApiCallback<GetLeaderboardAroundPlayerResult> resultCallback)
+    public void GetLeaderboardAroundPlayer(string leaderboardName, int maxResultsCount, PlayFabClientAPI.ProcessApiCallback<GetLeaderboardAroundPlayerResult> resultCallback, ErrorCallback errorCallback = null)
     {
         var request = new GetLeaderboardAroundPlayerRequest
         {
@@ -55,7 +55,7 @@ public class CustomRankingAdapter : MonoBehaviour
             MaxResultsCount = maxResultsCount
         };
 
-        PlayFabClientAPI.GetLeaderboardAroundPlayer(request, resultCallback, PlayFabErrorCallback);
+        PlayFabClientAPI.GetLeaderboardAroundPlayer(request, resultCallback, PlayFabErrorCallback + errorCallback);
     }
 
     public void ReportRecord(int value, string leaderboardName, PlayFabClientAPI.ProcessApiCallback<UpdatePlayerStatisticsResult> resultCallback, ErrorCallback errorCallback)

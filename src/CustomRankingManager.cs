@@ -34,8 +34,8 @@ public class CustomRankingManager : MonoBehaviour
     private bool dailyTopLeaderboardLoaded;
     private bool dailyAroundLeaderboardLoaded;
     /// <summary>
-    /// Blocks overlapping refreshes. It is cleared only when some board finishes loading, through
-    /// OnRankingLoadedSuccessAction.
+    /// Blocks overlapping refreshes. It is cleared when some board finishes loading, through
+    /// OnRankingLoadedSuccessAction, or when a board request fails.
     /// </summary>
     private bool downloadingLeaderboards;
     [SerializeField]
@@ -175,8 +175,7 @@ public class CustomRankingManager : MonoBehaviour
         if (PlayFabClientAPI.IsClientLoggedIn())
         {
             // The same value goes to both boards as separate requests. Each success triggers its
-            // own refresh, and the busy flag drops the second refresh while the first is still
-            // running.
+            // own refresh, past the busy flag, so the last refresh sees both scores.
             customRankingAdapter.ReportRecord(value, weeklyLeaderboardName, OnReportScoreSuccess, OnReportScoreFailedCallback);
             customRankingAdapter.ReportRecord(value, dailyLeaderboardName, OnReportScoreSuccess, OnReportScoreFailedCallback);
         }
@@ -231,13 +230,13 @@ public class CustomRankingManager : MonoBehaviour
     {
         weeklyTopLeaderboardLoaded = false;
         // Top request: 7 entries from position 0.
-        customRankingAdapter.GetLeaderboard(weeklyLeaderboardName, 0, 7, OnGetWeeklyTopLeaderboardCallback);
+        customRankingAdapter.GetLeaderboard(weeklyLeaderboardName, 0, 7, OnGetWeeklyTopLeaderboardCallback, OnGetLeaderboardError);
     }
 
     private void RefreshDailyTopLeaderboard()
     {
         dailyTopLeaderboardLoaded = false;
-        customRankingAdapter.GetLeaderboard(dailyLeaderboardName, 0, 7, OnGetDailyTopLeaderboardCallback);
+        customRankingAdapter.GetLeaderboard(dailyLeaderboardName, 0, 7, OnGetDailyTopLeaderboardCallback, OnGetLeaderboardError);
     }
 
     private void RefreshWeeklyAroundLeaderboard()
@@ -245,13 +244,13 @@ public class CustomRankingManager : MonoBehaviour
         weeklyAroundLeaderboardLoaded = false;
         // Around request: 3 entries, which normally puts the player in the middle with one
         // neighbour on each side.
-        customRankingAdapter.GetLeaderboardAroundPlayer(weeklyLeaderboardName, 3, OnGetWeeklyAroundLeaderboardCallback);
+        customRankingAdapter.GetLeaderboardAroundPlayer(weeklyLeaderboardName, 3, OnGetWeeklyAroundLeaderboardCallback, OnGetLeaderboardError);
     }
 
     private void RefreshDailyAroundLeaderboard()
     {
         dailyAroundLeaderboardLoaded = false;
-        customRankingAdapter.GetLeaderboardAroundPlayer(dailyLeaderboardName, 3, OnGetDailyAroundLeaderboardCallback);
+        customRankingAdapter.GetLeaderboardAroundPlayer(dailyLeaderboardName, 3, OnGetDailyAroundLeaderboardCallback, OnGetLeaderboardError);
     }
 
     private void OnGetWeeklyTopLeaderboardCallback(GetLeaderboardResult result)
@@ -348,7 +347,13 @@ public class CustomRankingManager : MonoBehaviour
 
     private void OnReportScoreSuccess(UpdatePlayerStatisticsResult result)
     {
+        downloadingLeaderboards = false;
         RefreshLeaderboards();
+    }
+
+    private void OnGetLeaderboardError(PlayFabError error)
+    {
+        downloadingLeaderboards = false;
     }
 
     private void OnReportScoreFailedCallback(PlayFabError error)

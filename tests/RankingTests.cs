@@ -145,6 +145,15 @@ namespace Tests
             }
             Assert.Equal(nick, crm.GetMyLeaderboardEntry().DisplayName);
             Assert.NotEqual(CustomRankingManager.PlayFabID, crm.GetOpponentLeaderboardEntry().PlayFabId);
+
+            // a refresh whose board requests fail does not block the next one
+            PlayFabClientAPI.Offline = true;
+            crm.RefreshLeaderboards();
+            Frames(3);
+            PlayFabClientAPI.Offline = false;
+            Assert.False(Loaded(crm));
+            crm.RefreshLeaderboards();
+            Wait.Until(() => Loaded(crm));
         }
 
         [Fact]

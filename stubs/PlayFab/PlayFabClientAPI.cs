@@ -40,6 +40,11 @@ namespace PlayFab
         private static Queue<Action> ready = new Queue<Action>();
         private static List<Action> pending = new List<Action>();
 
+        /// <summary>
+        /// Set by a test, until the engine reset: every call but login fails as with no network.
+        /// </summary>
+        public static bool Offline;
+
         public static bool IsClientLoggedIn()
         {
             DropSessionIfEngineReset();
@@ -224,6 +229,11 @@ namespace PlayFab
 
         private static bool CheckLoggedIn(ErrorCallback errorCallback)
         {
+            if (Offline)
+            {
+                Fail(PlayFabErrorCode.ConnectionError, "No network", errorCallback);
+                return false;
+            }
             if (IsClientLoggedIn())
             {
                 return true;
@@ -275,6 +285,7 @@ namespace PlayFab
             {
                 pump = null;
                 session = null;
+                Offline = false;
                 ready.Clear();
                 pending.Clear();
             }

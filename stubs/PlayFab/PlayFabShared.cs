@@ -13,7 +13,8 @@ namespace PlayFab
         AccountNotFound,
         NameNotAvailable,
         NotAuthenticated,
-        CloudScriptNotFound
+        CloudScriptNotFound,
+        ConnectionError
     }
 
     public class PlayFabError
