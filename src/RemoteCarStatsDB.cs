@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class RemoteCarStatsDB
 {
@@ -31,7 +32,7 @@ public class RemoteCarStatsDB
 	public int ScoreRequired;
   }
   
-  protected CarStats[] carStats = null;
+  protected CarStats[] carStats = new CarStats[0];
 
   public RemoteCarStatsDB()
   {
@@ -53,7 +54,7 @@ public class RemoteCarStatsDB
 		if (props.Length >= (int)CarProps.NUM_OF_CAR_PROPS)
 	    {
 	      carStats[i] = new CarStats();
-		  carStats[i].CashMultiplier = float.Parse(props[(int)CarProps.CASH_MULTIPLIER]);
+		  carStats[i].CashMultiplier = float.Parse(props[(int)CarProps.CASH_MULTIPLIER], CultureInfo.InvariantCulture);
 		  carStats[i].Price = int.Parse(props[(int)CarProps.PRICE]);
 		  carStats[i].FreeGiftValue = int.Parse(props[(int)CarProps.FREE_GIFT_VALUE]);
 		  carStats[i].GiftMinValue = int.Parse(props[(int)CarProps.GIFT_MIN_VALUE]);
@@ -74,7 +75,8 @@ public class RemoteCarStatsDB
   }
   
   /// <summary>
-  /// Returns null for an id at or past the record count, or for a record that failed to parse.
+  /// Returns null for an id at or past the record count (none when the remote string was empty),
+  /// or for a record that failed to parse.
   /// </summary>
   public CarStats GetStats(int carId)
   {

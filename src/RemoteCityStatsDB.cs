@@ -21,7 +21,7 @@ public class RemoteCityStatsDB : IEnumerable
     public int Speed;
   }
 
-  private CityStats[] cityStats = null;
+  private CityStats[] cityStats = new CityStats[0];
   
   
   public RemoteCityStatsDB()
@@ -58,7 +58,8 @@ public class RemoteCityStatsDB : IEnumerable
 	}
   }
   /// <summary>
-  /// Counts every record, including slots left null by a parse error.
+  /// Counts every record, including slots left null by a parse error; 0 when the remote string
+  /// was empty.
   /// </summary>
   public int Length
   {

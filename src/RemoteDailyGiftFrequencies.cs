@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 public class RemoteDailyGiftFrequencies
 {
@@ -18,7 +19,7 @@ public class RemoteDailyGiftFrequencies
 	  {
 	    // One float per ';'-separated entry, kept in order. For example, "0.5;0.3;0.2" gives three
 	    // values.
-	    frequencies[i] = float.Parse(freq);
+	    frequencies[i] = float.Parse(freq, CultureInfo.InvariantCulture);
 	    i++;
 	  }
 	}

@@ -202,16 +202,33 @@ namespace Tests
             Assert.True(VIP.IsVIPAccount);
         }
 
+        // Remote values write decimals with a dot on a device whose culture uses a comma.
+        static void OnCommaDevice(Action body)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                body();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
-        public void RemoteConfig_TablesParsedFromTheContainer()
+        public void RemoteConfig_TablesParsedFromTheContainer() => OnCommaDevice(() =>
         {
             Gtm("{\"CarStatsDB\":\"1.5,100,10,5,20,0;2,300,11,6,21,50\",\"CityStatsDB\":\"100,5;200,6\",\"DailyGiftFrequencies\":\"0.5;0.3;0.2\"}");
-            var car = new RemoteCarStatsDB().GetStats(1);
+            var cars = new RemoteCarStatsDB();
+            var car = cars.GetStats(1);
             Assert.Equal((2f, 300, 11, 6, 21, 50), (car.CashMultiplier, car.Price, car.FreeGiftValue, car.GiftMinValue, car.GiftMaxValue, car.ScoreRequired));
+            Assert.Equal(1.5f, cars.GetStats(0).CashMultiplier);
             var cities = new RemoteCityStatsDB();
             Assert.Equal((2, 200, 6), (cities.Length, cities.GetStats(1).Length, cities.GetStats(1).Speed));
             Assert.Equal(new[] { 0.5f, 0.3f, 0.2f }, new RemoteDailyGiftFrequencies().GetFrequencies());
-        }
+        });
 
         [Fact]
         public void RemoteConfig_ShortRecordsLeaveNullSlots_EmptyStringLogsError()
@@ -229,14 +246,16 @@ namespace Tests
             Assert.Null(new RemoteDailyGiftFrequencies().GetFrequencies());
             Gtm("{}");
             int from = Log.Length;
-            new RemoteCarStatsDB();
-            new RemoteCityStatsDB();
+            Assert.Null(new RemoteCarStatsDB().GetStats(0));
+            var none = new RemoteCityStatsDB();
+            Assert.Equal((0, null), (none.Length, none.GetStats(0)));
+            Assert.Empty(none);
             Assert.Contains("[Error] Car Stats DB parse error, remote string empty", Log.Substring(from));
             Assert.Contains("[Error] City Stats DB parse error, remote string empty", Log.Substring(from));
         }
 
         [Fact]
-        public void Notifications_ParsedForTheCountry()
+        public void Notifications_ParsedForTheCountry() => OnCommaDevice(() =>
         {
             string json = "{\"n1\":{\"title\":\"T\",\"message\":\"Hi {name}\"},\"reminder1\":{\"title\":\"R\",\"message\":\"Back\"},"
                 + "\"scheduled\":{\"unique_key\":\"k\",\"timestamp\":5,\"appid_\":\"app\",\"title_\":\"S\",\"message_\":\"Go\"}}";
@@ -246,7 +265,7 @@ namespace Tests
             Assert.Equal(("R", "Back"), (parser.GetReminderNotification().title, parser.GetReminderNotification().message));
             var s = parser.GetScheduledNotification();
             Assert.Equal(("k", 5, "app", "S", "Go"), (s.uniqueKey, s.timestamp, s.appId, s.title, s.message));
-        }
+        });
 
         [Fact] // the country's entry wins over the plain one; "else" texts when not allowed; unconfigured gives nothing
         public void Notifications_CountryFallbacks()

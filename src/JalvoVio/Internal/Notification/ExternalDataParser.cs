@@ -1,6 +1,7 @@
 using UnityEngine;
 using JalvoVio.Internal.Notification;
 using System.Collections.Generic;
+using System.Globalization;
 using SimpleJSON;
 
 /// <summary>
@@ -100,7 +101,7 @@ namespace JalvoVio.Internal.Notification
 				}
 
 				if (temp != null && temp["title"] != null && temp["message"] != null) {
-					bool useSound = jsonNode["sound_off"] == null || !jsonNode["sound_off"].AsBool;
+					bool useSound = temp["sound_off"] == null || !temp["sound_off"].AsBool;
 					list.Add(new ReminderNotification() { title = temp["title"].Value, message = temp["message"], useSound = useSound });
 					ok = true;
 				} else {
@@ -169,7 +170,7 @@ namespace JalvoVio.Internal.Notification
 			NotificationInfo info = new NotificationInfo();
 
 			var timeModifier = 0.0f;
-			if (!float.TryParse (timeModifierString, out timeModifier)) {
+			if (!float.TryParse (timeModifierString, NumberStyles.Float, CultureInfo.InvariantCulture, out timeModifier)) {
 				Debug.LogWarning ("Cannot Parse float");
 				return null;
 			}
