@@ -97,7 +97,8 @@ public class MiniRankingManager : MonoBehaviour
 
     public void SetLeaderboard(RankingEntryItem firstItem, RankingEntryItem SecondItem, bool afterSession, bool updatePosition = false)
     {
-        if (CanShowLeaderboard())
+        // Both rows come from the snapshot, so nothing is shown until CreateLeaderboard took one.
+        if (CanShowLeaderboard() && CanShowAfterSession())
         {
             if (afterSession)
             {

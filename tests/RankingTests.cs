@@ -241,8 +241,11 @@ namespace Tests
             Seed(rival);
             var crm = Rankings();
             var mini = Mini();
+            mini.CreateLeaderboard();
             RankingEntryItem first = Item(), second = Item();
             Report(crm, mine);
+            mini.SetLeaderboard(first, second, true);
+            Assert.Equal((" ", " "), (Row(first), Row(second)));
             string me = "<size=85>" + crm.GetLeaderboardPlayerName() + "</size> ";
             mini.CreateLeaderboard();
             mini.SetLeaderboard(first, second, false);
