@@ -39,8 +39,8 @@ public class TVOSDailyGiftCounter : MonoBehaviour
         }
         else
         {
-            progressOffer.SetActive(true);
-            tvBankIsReadyOffer.SetActive(false);
+            tvBankIsReadyOffer.SetActive(true);
+            progressOffer.SetActive(false);
             // UtcNow makes the remaining time zero or negative at once, so Update shows the ready
             // text.
             nextGiftTime = DateTime.UtcNow;

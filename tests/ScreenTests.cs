@@ -264,14 +264,14 @@ namespace Tests
             Assert.False(ready.activeInHierarchy);
         }
 
-        // NO_VALUE reads READY but keeps the progress offer; a past time is READY; days are dropped from h:mm:ss.
+        // NO_VALUE and a past time read READY with the ready offer; days are dropped from h:mm:ss.
         [Fact]
         public void TVGiftCounterNoValuePastTimeAndDays()
         {
             Counter(null);
             Assert.Equal("<color=#FFFFFFFF>READY</color>", counter.text);
-            Assert.True(progress.activeInHierarchy);
-            Assert.False(ready.activeInHierarchy);
+            Assert.True(ready.activeInHierarchy);
+            Assert.False(progress.activeInHierarchy);
             Counter(In(-60));
             Assert.Equal("<color=#FFFFFFFF>READY</color>", counter.text);
             Assert.True(ready.activeInHierarchy);
