@@ -129,7 +129,8 @@ namespace Tests
             Assert.InRange(info.GetLeaderboardTimeLeft(), 1, 86400);
             Assert.Contains(info.entries, e => e.id == UserId && e.name == name && e.score == 0);
             var got = new List<LeaderboardResponse<LeaderboardInfo>>();
-            protocol.ReportScore(info.leaderboardID, UserId, 40, got.Add);
+            // a callback that throws does not stop the queue
+            protocol.ReportScore(info.leaderboardID, UserId, 40, r => { got.Add(r); throw new InvalidOperationException("callback"); });
             protocol.ReportScore(info.leaderboardID, UserId, 70, got.Add);
             protocol.ReadLeaderboard(UserId, info.leaderboardID, got.Add);
             Wait.Until(() => got.Count == 3);

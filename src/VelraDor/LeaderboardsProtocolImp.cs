@@ -155,6 +155,9 @@ namespace VelraDor
                 // Dequeue only after completion keeps the queue head matched with the executor's
                 // current request.
                 Request request = httpRequests.Dequeue();
+                // Cleared before the handler runs, so a handler that throws does not stop the
+                // queue.
+                executorRunning = false;
 
                 if(status == HttpRequestStatus.OK)
                 {
@@ -166,10 +169,6 @@ namespace VelraDor
                     // handlers below treat as a failure.
                     request.responseHandler(null);
                 }
-
-                // Cleared before sending again; if a handler throws, this flag stays set and the
-                // request was already removed, so the queue will not resume.
-                executorRunning = false;
             }
 
             if(!executorRunning && httpRequests.Count > 0)
