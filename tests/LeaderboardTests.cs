@@ -186,7 +186,8 @@ namespace Tests
             Assert.Contains(Join(protocol).entries, e => e.id == UserId && e.name == "Neo the One");
         }
 
-        // Only letters, digits and " -|*^@&" stay; 3 to 16 of them are sent; a refused change shows NO_CONNECTION.
+        // Only letters, digits and " -|*^@&" stay; 3 to 16 of them are sent; a refused change shows NO_CONNECTION;
+        // an error text shown is never sent.
         [Fact]
         public void ChangeName_FiltersCharactersChecksLengthAndReportsFailure()
         {
@@ -201,6 +202,8 @@ namespace Tests
                 Type(popup, field, tooShortOrLong);
                 Assert.Equal("INVALID_NAME", field.text);
                 Assert.False(loading.activeInHierarchy);
+                popup.OnButtonChangeNameClicked();
+                Assert.False(loading.activeInHierarchy);
             }
             foreach (string valid in new[] { "Bob", "0123456789abcdef" })
             {
@@ -209,6 +212,9 @@ namespace Tests
                 Wait.Until(() => field.text == "NO_CONNECTION");
                 Assert.False(loading.activeInHierarchy);
                 Assert.True(popup.gameObject.activeInHierarchy);
+                popup.OnButtonChangeNameClicked();
+                Assert.Equal("INVALID_NAME", field.text);
+                Assert.False(loading.activeInHierarchy);
             }
             Assert.Equal(stored, LeaderboardsManager.LeaderboardUserManager.GetPlayerName());
         }

@@ -42,8 +42,9 @@ namespace VelraDor.UI
             }
             else
             {
-                // The error text replaces the player's input, so they must retype the name.
-                this.inputField.text = "INVALID_NAME";
+                // The error text replaces the player's input, so they must retype the name. It is
+                // set past the value-changed filter, which would make it a valid name.
+                this.inputField.SetTextWithoutNotify("INVALID_NAME");
             }
         }
 
@@ -67,7 +68,7 @@ namespace VelraDor.UI
             }
             else
             {
-                this.inputField.text = "NO_CONNECTION";
+                this.inputField.SetTextWithoutNotify("NO_CONNECTION");
                 loadingScreen.SetActive(false);
             }
         }
@@ -96,9 +97,10 @@ namespace VelraDor.UI
 
         private bool IsNameValid(string nameString)
         {
-            // The limit counts UTF-16 units after filtering; since only ASCII is allowed, that
-            // equals the number of characters, e.g. "Bob" passes and "Al" fails.
-            return (nameString.Length >= 3 && nameString.Length <= 16);
+            // Only allowed characters, so an error text is never sent. The limit counts UTF-16
+            // units; since only ASCII is allowed, that equals the number of characters, e.g. "Bob"
+            // passes and "Al" fails.
+            return (nameString == RemoveNotAllowedCharacters(nameString) && nameString.Length >= 3 && nameString.Length <= 16);
         }
     }
 }
