@@ -21,7 +21,7 @@ public class RateMe : IsReadyAble
     {
         // The prefab is loaded from Resources under Offers using this object's real name plus
         // "Offer", so renaming the object requires renaming the prefab.
-        this.holder = Instantiate(Resources.Load(string.Format("Offers\\{0}Offer", this.gameObject.name.GetRealName()))) as GameObject;
+        this.holder = Instantiate(Resources.Load(string.Format("Offers/{0}Offer", this.gameObject.name.GetRealName()))) as GameObject;
         this.holder.transform.SetParent(this.transform, false);
         this.holder.SetActive(false);
         // Toggling off then on forces OnEnable/OnDisable on the instance so its components start

@@ -13,7 +13,7 @@ public class UpdateNowOffer : IsReadyAble {
 
     public override void SetActiveOffer() {
         // Prefab path is built from this object's real name, as in the other offers.
-        this.holder = Instantiate(Resources.Load(string.Format("Offers\\{0}Offer", this.gameObject.name.GetRealName()))) as GameObject;
+        this.holder = Instantiate(Resources.Load(string.Format("Offers/{0}Offer", this.gameObject.name.GetRealName()))) as GameObject;
         this.holder.transform.SetParent(this.transform, false);
         this.holder.SetActive(false);
         this.holder.SetActive(true);

@@ -28,7 +28,7 @@ public class VIPOffer : IsReadyAble
 
     public override void SetActiveOffer()
     {
-        this.holder = Instantiate(Resources.Load(string.Format("Offers\\{0}Offer", this.gameObject.name.GetRealName()))) as GameObject;
+        this.holder = Instantiate(Resources.Load(string.Format("Offers/{0}Offer", this.gameObject.name.GetRealName()))) as GameObject;
         this.holder.transform.SetParent(this.transform, false);
         this.holder.SetActive(false);
         this.holder.SetActive(true);

@@ -111,7 +111,7 @@ namespace Tests
             Assert.Contains("achievements screen", Log);
         }
 
-        // The offers scene: RateMe, UpdateNow and VIP slots, each with its prefab Offers\<Name>Offer.
+        // The offers scene: RateMe, UpdateNow and VIP slots, each with its prefab Offers/<Name>Offer.
         void Offers(double minutes)
         {
             GameScene();
@@ -137,7 +137,7 @@ namespace Tests
                     var prefab = Make<Offer>(name + "Offer", false);
                     prefab.OKButton = Make<Button>("OK", true, prefab.transform);
                     prefab.exitButton = Make<Button>("Exit", true, prefab.transform);
-                    EngineHost.RegisterResource("Offers\\" + name + "Offer", prefab.gameObject);
+                    EngineHost.RegisterResource("Offers/" + name + "Offer", prefab.gameObject);
                 }
                 Set(offers.GetComponentInChildren<VIPOffer>(true), "loadingObject", loading);
                 offers.gameObject.SetActive(true);

@@ -154,7 +154,7 @@ namespace UnityEngine
         // found), and its root counts as active for its clones, so build it inactive to keep its Awake from running.
         public static void RegisterResource(string path, Object prefab)
         {
-            Resources.registered[Resources.Normalize(path)] = prefab;
+            Resources.registered[path] = prefab;
             var go = prefab is Component c ? c.gameObject : prefab as GameObject;
             if (go != null)
             {

@@ -7,15 +7,10 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 
-        // '\' and '/' in the path are the same; a missing path gives null.
+        // Folders are separated by '/' only, as on a device; a missing path gives null.
         public static Object Load(string path)
         {
-            return registered.TryGetValue(Normalize(path), out var found) ? found : null;
-        }
-
-        internal static string Normalize(string path)
-        {
-            return path.Replace('\\', '/');
+            return registered.TryGetValue(path, out var found) ? found : null;
         }
     }
 }
