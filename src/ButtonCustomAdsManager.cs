@@ -42,7 +42,7 @@ public class ButtonCustomAdsManager : MonoBehaviour {
             string path =  Application.persistentDataPath + 
                             customAdsManager.contentList.Find(item => item.Key.Contains(customAdsManager.ButtonAdsGameName) && item.Key.Contains("Icon"))
                             .Key
-                            .Substring(customAdsManager.contentList.Find(item => item.Key.Contains(customAdsManager.ButtonAdsGameName)).Key.IndexOf('/'));
+                            .Substring(customAdsManager.contentList.Find(item => item.Key.Contains(customAdsManager.ButtonAdsGameName) && item.Key.Contains("Icon")).Key.IndexOf('/'));
             Texture2D tex = new Texture2D(4, 4);
             tex.LoadImage(File.ReadAllBytes(path));
             icon.material.SetTexture("_ImageTex", tex);

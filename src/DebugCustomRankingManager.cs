@@ -71,16 +71,19 @@ public class DebugCustomRankingManager : MonoBehaviour
         Debug.Log(PlayFab.SimpleJson.SerializeObject(result));
         Debug.Log(PlayFab.SimpleJson.SerializeObject(result.FunctionResult));
         // Assumes the cloud function returns a JSON object. Any other result type makes this cast
-        // throw.
+        // throw; a function that raised an error has no result, and no message.
         PlayFab.Json.JsonObject jsonResult = (PlayFab.Json.JsonObject)result.FunctionResult;
-        object messageValue;
-        jsonResult.TryGetValue("messageValue", out messageValue);
+        object messageValue = null;
+        if (jsonResult != null)
+        {
+            jsonResult.TryGetValue("messageValue", out messageValue);
+        }
         Debug.Log((string)messageValue);
     }
 
     private void OnErrorShared(PlayFabError error)
     {
-
+        Debug.LogWarning(string.Format("ERROR: [{0}] -- {1}", error.Error, error.ErrorMessage));
     }
 
     private void CloudScriptCustomLeaderboardReportScore()
@@ -158,8 +161,12 @@ public class DebugCustomRankingManager : MonoBehaviour
 
     public void ReportDebugRecord()
     {
-        // int.Parse throws on empty or non-numeric input.
-        customRankingManager.ReportScore(int.Parse(scoreInputField.text));
+        // Empty or non-numeric input reports nothing.
+        int score;
+        if (int.TryParse(scoreInputField.text, out score))
+        {
+            customRankingManager.ReportScore(score);
+        }
     }
 
     public void RefreshRankings()

@@ -58,7 +58,7 @@ public class FullScreenCustomAdsManager : MonoBehaviour {
             string path =   Application.persistentDataPath + 
                             customAdsManager.contentList.Find(item => item.Key.Contains(customAdsManager.FullScreenAdsGameName) && item.Key.Contains("FullScreen"))
                             .Key
-                            .Substring(customAdsManager.contentList.Find(item => item.Key.Contains(customAdsManager.FullScreenAdsGameName)).Key.IndexOf('/'));
+                            .Substring(customAdsManager.contentList.Find(item => item.Key.Contains(customAdsManager.FullScreenAdsGameName) && item.Key.Contains("FullScreen")).Key.IndexOf('/'));
             Texture2D tex = new Texture2D(4, 4, TextureFormat.RGB24, false);
             tex.LoadImage(File.ReadAllBytes(path));
             // Crops the width to between 74.6% and 100% by screen shape, centred; for example,

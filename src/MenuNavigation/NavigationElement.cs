@@ -65,6 +65,11 @@ namespace MenuNavigation
             TVDetector.OnTVCheck += OnTVCheck;
         }
 
+        private void OnDestroy()
+        {
+            TVDetector.OnTVCheck -= OnTVCheck;
+        }
+
         private void OnTVCheck(bool isTV)
         {
             // Unsubscribes at once so each element handles the detection result a single time.

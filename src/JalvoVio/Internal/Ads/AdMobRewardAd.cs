@@ -46,6 +46,15 @@ namespace JalvoVio.Internal.Ads
             RewardBasedVideoAd.Instance.OnAdLeavingApplication += OnAdLeavingApplication;
         }
 
+        private void OnDestroy()
+        {
+            RewardBasedVideoAd.Instance.OnAdLoaded -= OnAdLoaded;
+            RewardBasedVideoAd.Instance.OnAdFailedToLoad -= OnAdFailedToLoad;
+            RewardBasedVideoAd.Instance.OnAdClosed -= OnAdClosed;
+            RewardBasedVideoAd.Instance.OnAdRewarded -= OnAdRewarded;
+            RewardBasedVideoAd.Instance.OnAdLeavingApplication -= OnAdLeavingApplication;
+        }
+
         public void InitializeAndRequest(string id)
         {
             this.id = id;
@@ -129,15 +138,17 @@ namespace JalvoVio.Internal.Ads
         }
 
         /// <summary>
-        /// Calls the callback at most once, then drops it.
+        /// Calls the callback at most once: it is dropped before the call.
         /// </summary>
         private void NotifyResult()
         {
             if (adResultCallback != null)
             {
                 GoogleAnalyticsV4.instance.LogEvent ("MediationTest", "AdmobRewarded", "Closed", isRewarded ? 1 : 0);
-                adResultCallback(isRewarded);
+                // Dropped before the call, so a show started from the callback keeps its own.
+                Action<bool> callback = adResultCallback;
                 adResultCallback = null;
+                callback(isRewarded);
             }            
         }
 
@@ -213,8 +224,9 @@ namespace JalvoVio.Internal.Ads
             if (isRewarded && adResultCallback != null)
             {
                 GoogleAnalyticsV4.instance.LogEvent ("MediationTest", "AdmobRewarded", "Closed", isRewarded ? 1 : 0);
-                adResultCallback(true);
+                Action<bool> callback = adResultCallback;
                 adResultCallback = null;
+                callback(true);
             }
             else
             {

@@ -226,9 +226,11 @@ namespace JalvoVio.Internal.Ads
             IronSource_Rewarded.Closed.LogEvent(Singleton<NetworkChecker>.Instance.p_isConnectedToInternet ? 1 : 0);
             if (onFinishCallback != null)
             {
-                onFinishCallback(isRewarded);
-                // The callback is cleared after use, so each show reports its result at most once.
+                // The callback is cleared before use, so each show reports its result at most once
+                // and a show started from the callback keeps its own.
+                Action<bool> callback = onFinishCallback;
                 onFinishCallback = null;
+                callback(isRewarded);
             }
         }
 
