@@ -115,12 +115,9 @@ public class CashPerMinuteAnalyticsReporter : Singleton<CashPerMinuteAnalyticsRe
         return PlayerPrefs.GetInt(SECONDS_SPENT_IN_GAME_IN_CAR + "-" + carIndex, 0);
     }
 
-    /// <summary>
-    /// Despite the parameter name, this adds cash, not seconds.
-    /// </summary>
-    private void AddCashEarnedInGameInCar(int carIndex, int seconds)
+    private void AddCashEarnedInGameInCar(int carIndex, int cash)
     {
-        PlayerPrefs.SetInt(CASH_EARNED_IN_GAME_IN_CAR + "-" + carIndex, GetCashEarnedInGameInCar(carIndex) + seconds);
+        PlayerPrefs.SetInt(CASH_EARNED_IN_GAME_IN_CAR + "-" + carIndex, GetCashEarnedInGameInCar(carIndex) + cash);
     }
 
     private int GetCashEarnedInGameInCar(int carIndex)

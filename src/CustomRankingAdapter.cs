@@ -75,12 +75,12 @@ public class CustomRankingAdapter : MonoBehaviour
     private void StoreStats(int value, string leaderboardName, PlayFabClientAPI.ProcessApiCallback<UpdatePlayerStatisticsResult> resultCallback, ErrorCallback errorCallback)
     {
         var request = new UpdatePlayerStatisticsRequest();
-        StatisticUpdate teamUp = new StatisticUpdate();
-        teamUp.StatisticName = leaderboardName;
-        teamUp.Value = value;
+        StatisticUpdate statisticUpdate = new StatisticUpdate();
+        statisticUpdate.StatisticName = leaderboardName;
+        statisticUpdate.Value = value;
 
         request.Statistics = new List<StatisticUpdate>();
-        request.Statistics.Add(teamUp);
+        request.Statistics.Add(statisticUpdate);
 
         PlayFabClientAPI.UpdatePlayerStatistics(request, resultCallback, PlayFabErrorCallback + errorCallback);
     }

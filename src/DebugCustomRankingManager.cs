@@ -28,11 +28,7 @@ public class DebugCustomRankingManager : MonoBehaviour
     private InputField playerDisplayNameInputField;
 
     private CustomRankingManager customRankingManager;
-    /// <summary>
-    /// Despite the field name, this points at the weekly board, so RefreshRankings lists weekly
-    /// scores.
-    /// </summary>
-    private string dailyLeaderboardName = "Weekly Rankings";
+    private string weeklyLeaderboardName = "Weekly Rankings";
 
     private void Awake()
     {
@@ -141,11 +137,11 @@ public class DebugCustomRankingManager : MonoBehaviour
         // Stops at the first null entry, so any entries after it are not shown.
         for (int i = 0; i < result.Leaderboard.Count; ++i)
         {
-            PlayerLeaderboardEntry leaderboard = result.Leaderboard[i];
+            PlayerLeaderboardEntry entry = result.Leaderboard[i];
 
-            if (leaderboard != null)
+            if (entry != null)
             {
-                rankingText.text += leaderboard.Position + ". " + leaderboard.DisplayName + " - " + leaderboard.StatValue + "\n";
+                rankingText.text += entry.Position + ". " + entry.DisplayName + " - " + entry.StatValue + "\n";
             }
             else
             {
@@ -171,6 +167,6 @@ public class DebugCustomRankingManager : MonoBehaviour
 
     public void RefreshRankings()
     {
-        customRankingAdapter.GetLeaderboard(dailyLeaderboardName, 0, 100, OnGetLeaderboardCallback);
+        customRankingAdapter.GetLeaderboard(weeklyLeaderboardName, 0, 100, OnGetLeaderboardCallback);
     }
 }

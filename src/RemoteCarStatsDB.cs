@@ -36,12 +36,12 @@ public class RemoteCarStatsDB
 
   public RemoteCarStatsDB()
   {
-    string str = GoogleTagManagerPlugin.Instance.GetString("CarStatsDB", false);
-    if (str.Length > 0)
+    string remoteString = GoogleTagManagerPlugin.Instance.GetString("CarStatsDB", false);
+    if (remoteString.Length > 0)
 	{
 	  // Cars are ';'-separated and their position is the car id. For example,
 	  // "1.5,100,10,5,20,0;2,300,10,5,20,50" yields car 0 and car 1.
-	  string[] cars = str.Split(new char[1] { ';' });
+	  string[] cars = remoteString.Split(new char[1] { ';' });
 	  carStats = new CarStats[cars.Length];
 	  
 	  int i = 0;

@@ -26,10 +26,10 @@ public class RemoteCityStatsDB : IEnumerable
   
   public RemoteCityStatsDB()
   {
-    string str = GoogleTagManagerPlugin.Instance.GetString("CityStatsDB", false);
-    if (str.Length > 0)
+    string remoteString = GoogleTagManagerPlugin.Instance.GetString("CityStatsDB", false);
+    if (remoteString.Length > 0)
 	{
-	  string[] cities = str.Split(new char[1] { ';' });
+	  string[] cities = remoteString.Split(new char[1] { ';' });
 	  cityStats = new CityStats[cities.Length];
 	  
 	  int i = 0;

@@ -8,10 +8,10 @@ public class RemoteDailyGiftFrequencies
   
   public RemoteDailyGiftFrequencies()
   {
-    string str = GoogleTagManagerPlugin.Instance.GetString("DailyGiftFrequencies", false);
-    if (str.Length > 0)
+    string remoteString = GoogleTagManagerPlugin.Instance.GetString("DailyGiftFrequencies", false);
+    if (remoteString.Length > 0)
 	{
-	  string[] freqs = str.Split(new char[1] { ';' });
+	  string[] freqs = remoteString.Split(new char[1] { ';' });
 	  frequencies = new float[freqs.Length];
 	  
 	  int i = 0;

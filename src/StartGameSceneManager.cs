@@ -116,10 +116,10 @@ public class StartGameSceneManager : MonoBehaviour
 	{
 		Singleton<PrefabReferences>.Instance.GameSceneManager.ShowOffersScreen();
 
-		UnloadContinueScene();
+		UnloadStartGameScene();
 	}
 
-	private void UnloadContinueScene()
+	private void UnloadStartGameScene()
 	{
 		Singleton<SceneLoader>.Instance.UnloadScene("Scenes/StartGameScene");
 	}

@@ -206,12 +206,12 @@ namespace VelraDor
          **/  
         public override void ReportScore(string leaderboardId, string userID, int score, System.Action<LeaderboardResponse<LeaderboardInfo>> callback)
         {
-            RequestBuilder params2 = new RequestBuilder(secureSalt);
-            params2.AddVariable(LEADERBOARD_ID, leaderboardId);
-            params2.AddVariable(USER_ID, userID);
-            params2.AddVariable(SCORE, score.ToString());
+            RequestBuilder builder = new RequestBuilder(secureSalt);
+            builder.AddVariable(LEADERBOARD_ID, leaderboardId);
+            builder.AddVariable(USER_ID, userID);
+            builder.AddVariable(SCORE, score.ToString());
 
-            Request req = params2.Build(REPORT_SCORE_URL, (string response) =>
+            Request req = builder.Build(REPORT_SCORE_URL, (string response) =>
             {
                 LeaderboardInfo info = null;
                 bool isSuccess = false;
