@@ -66,7 +66,7 @@ public class CoinsPool : MonoBehaviour
     CoinBag Spawn()
     {
         // Fails if the prefab has no CoinBag component.
-        CoinBag coin = (Instantiate(coinPrefab, Vector3.zero, Quaternion.identity) as GameObject).GetComponent<CoinBag>();
+        CoinBag coin = Instantiate(coinPrefab, Vector3.zero, Quaternion.identity).GetComponent<CoinBag>();
         coin.gameObject.SetActive(false);
         return coin;
     }

@@ -78,7 +78,7 @@ public class ConfettiAnimation : MonoBehaviour {
 			ConfettiParticle particle = new ConfettiParticle();
 			//instantiate
 			GameObject go = prefabs.RandomElement();
-			GameObject newGo = Instantiate(go,transform) as GameObject;
+			GameObject newGo = Instantiate(go,transform);
 			particle.transform = newGo.transform;
 			particle.transform.SetParent(transform);
 			//init position

@@ -21,7 +21,7 @@ public class CustomLeaderboardsProtocolHash
         {
             total = total + s;
         }
-        return HashString(total.ToString());
+        return HashString(total);
     }
 
     private string HashString(string text)
@@ -35,7 +35,7 @@ public class CustomLeaderboardsProtocolHash
         // Two lowercase hex digits per byte, so the result is always 64 characters for SHA-256.
         foreach(byte b in hash)
         {
-            builder.Append(b.ToString("x2")); ;
+            builder.Append(b.ToString("x2"));
         }
 
         return builder.ToString();

@@ -26,16 +26,13 @@ public class DangerMarker : MonoBehaviour
         RaycastHit hit;
         Vector3 direction = -transform.right;
         // The ray is cast from one unit up toward local left, against the Traffic layer only.
-        bool condition = Physics.Raycast(transform.position + Vector3.up * yOffset, direction,
-                                         out hit, Mathf.Infinity, LayerMask.GetMask("Traffic"));
-
-        if (condition)
+        if (Physics.Raycast(transform.position + Vector3.up * yOffset, direction,
+                            out hit, Mathf.Infinity, LayerMask.GetMask("Traffic")))
         {
             Vector3 playerDirection = Singleton<PrefabReferences>.Instance.Player.GetComponent<PlayerController>().GetNextTargetDirection();
             // Red only when the hit car faces within 5 degrees back along the ray and the player's
             // next direction differs from it by more than 5 degrees.
-            bool condition2 = Vector3.Angle(hit.collider.transform.forward, -direction) < 5.0f && Vector3.Angle(playerDirection, -direction) > 5.0f;
-            if (condition2)
+            if (Vector3.Angle(hit.collider.transform.forward, -direction) < 5.0f && Vector3.Angle(playerDirection, -direction) > 5.0f)
 			{
                 SetVisible(true);
 			}

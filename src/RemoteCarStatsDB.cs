@@ -41,13 +41,13 @@ public class RemoteCarStatsDB
 	{
 	  // Cars are ';'-separated and their position is the car id. For example,
 	  // "1.5,100,10,5,20,0;2,300,10,5,20,50" yields car 0 and car 1.
-	  string[] cars = remoteString.Split(new char[1] { ';' });
+	  string[] cars = remoteString.Split(';');
 	  carStats = new CarStats[cars.Length];
 	  
 	  int i = 0;
 	  foreach (string car in cars)
 	  {
-		string[] props = car.Split(new char[1] { ',' });
+		string[] props = car.Split(',');
 		
 		// Extra fields are ignored. A short record leaves its slot null, and i still advances so
 		// later car ids stay aligned.

@@ -29,13 +29,13 @@ public class RemoteCityStatsDB : IEnumerable
     string remoteString = GoogleTagManagerPlugin.Instance.GetString("CityStatsDB", false);
     if (remoteString.Length > 0)
 	{
-	  string[] cities = remoteString.Split(new char[1] { ';' });
+	  string[] cities = remoteString.Split(';');
 	  cityStats = new CityStats[cities.Length];
 	  
 	  int i = 0;
 	  foreach (string city in cities)
 	  {
-		string[] props = city.Split(new char[1] { ',' });
+		string[] props = city.Split(',');
 		
 		// A short record leaves a null slot, but i still advances so city ids match record
 		// position.

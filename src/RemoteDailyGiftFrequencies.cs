@@ -11,7 +11,7 @@ public class RemoteDailyGiftFrequencies
     string remoteString = GoogleTagManagerPlugin.Instance.GetString("DailyGiftFrequencies", false);
     if (remoteString.Length > 0)
 	{
-	  string[] freqs = remoteString.Split(new char[1] { ';' });
+	  string[] freqs = remoteString.Split(';');
 	  frequencies = new float[freqs.Length];
 	  
 	  int i = 0;

@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-#if UNITY_IPHONE
-#endif
-
 /// <summary>
 /// Method caller for SuperSonic SDK.
 /// </summary>

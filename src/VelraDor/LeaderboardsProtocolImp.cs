@@ -190,7 +190,7 @@ namespace VelraDor
             try
             {
                 JSONNode jsonResponse = JSON.Parse(response);
-                return (ResponseStatus) Enum.Parse(typeof(ResponseStatus), jsonResponse[RESPONSE_STATUS].Value.ToString());
+                return (ResponseStatus) Enum.Parse(typeof(ResponseStatus), jsonResponse[RESPONSE_STATUS].Value);
             }
             catch(Exception e)
             {
