@@ -47,7 +47,7 @@ public class ContinueManager : MonoBehaviour
 
     void OnPlayerCrashAction()
     {
-        // Crashes outside the Game state are ignored, so no continue or result screen is shown
+        // Crashes outside the Gameplay state are ignored, so no continue or result screen is shown
         // then.
         if (Singleton<GameManager>.Instance.CurrentState != GameManager.GameState.Gameplay)
         {
